@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields or methods, so attaching it changes no behaviour.
+/// </summary>
+public class Destroy_On_Enter : MonoBehaviour
+{
+}
