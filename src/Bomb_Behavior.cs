@@ -62,9 +62,8 @@ public class Bomb_Behavior : MonoBehaviour
 
     public void FinalSequence(){
         Debug.Log("Num Power Cores : " + levelController.numCores);
-        // The count drops on every call, even when the routine is already running.
-        levelController.numCores--;
         if(!calledOnce){
+            levelController.numCores--;
             StartCoroutine(FinalExplodeRoutine());
         }
         

@@ -87,6 +87,7 @@ public class Light_Controller : MonoBehaviour {
 							lastObjectType = ObjectType.OBJECT_MIRROR;
 							lastObject = hitGameObject;
 							lastCast = castDirection;
+							castDirection = Vector3.zero;
 							return;
 						}
 						Debug.Log("Not the player");

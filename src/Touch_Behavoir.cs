@@ -70,12 +70,10 @@ public class Touch_Behavoir : MonoBehaviour
             
             }
 
-            // This hit test reads the position stored on the previous frame, because the position
-            // is updated on the next line.
-            currentHit = Physics2D.OverlapPoint(Instance.currentTouchPosition);
             currentTouchPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
             // Z is zeroed so the point lies on the 2D plane instead of at the camera's depth.
             currentTouchPosition.z = 0.0f;
+            currentHit = Physics2D.OverlapPoint(Instance.currentTouchPosition);
 
         }
         else
