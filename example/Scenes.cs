@@ -17,11 +17,8 @@ public static class Scenes
 
     public static void Register()
     {
-        Engine.AddScene("Splash", Splash);
-        Engine.AddScene("Title", Title);
-        Engine.AddScene("LevelSelect", LevelSelect);
-        Engine.AddScene("Intro", Intro);
-        Engine.AddScene("Level1", Level1);
+        foreach (System.Action build in new System.Action[] { Splash, Title, LevelSelect, Intro, Level1 })
+            Engine.AddScene(build.Method.Name, () => { shown.Clear(); build(); });
     }
 
     public static AudioClip Clip(string name, float seconds)
@@ -86,21 +83,18 @@ public static class Scenes
 
     static void Splash()
     {
-        shown.Clear();
         Persistent();
         new GameObject("Splash").AddComponent<SplashAnim_Component>().NextSceneIndex = 1;
     }
 
     static void Title()
     {
-        shown.Clear();
         GameObject play = Shown("Play");
         Button(play, play.AddComponent<Load_Lvl1>().SceneChange);
     }
 
     static void LevelSelect()
     {
-        shown.Clear();
         LevelSelect_Controller controller = new GameObject("LevelSelect").AddComponent<LevelSelect_Controller>();
         controller.messageText = Message("LockedMessage", "Finish the levels before this one to unlock it", false);
         Button(Shown("Level1"), () => controller.OnClickLoadLevel(3));
@@ -113,7 +107,6 @@ public static class Scenes
 
     static void Intro()
     {
-        shown.Clear();
         GameObject slide = Shown("Slide");
         IntroScene intro = slide.AddComponent<IntroScene>();
         intro.animSprites = new[] { Blank("slide0"), Blank("slide1"), Blank("slide2") };
@@ -220,7 +213,6 @@ public static class Scenes
 
     static void Level1()
     {
-        shown.Clear();
         Level_Controller levelController = Board(15, 8, Vector3.left);
         Light_Blocker slider = Slider<Light_Blocker>("Slider", 12, 8);
         slider.topDown = true;
