@@ -43,6 +43,8 @@ public class Audio_Manager: MonoBehaviour
         // Negative indexes pass this check and throw.
         if (index < Sounds.Length)
         {
+            // The source is shared, so an earlier sound's wait must not stop this one.
+            StopAllCoroutines();
             StartCoroutine(PlaySound(Sounds[index], GameVolume));
         }
     }
@@ -54,8 +56,7 @@ public class Audio_Manager: MonoBehaviour
         src.volume = GameVolume;
         src.Play();
  
-        // Stops after the clip length; a newer call has already replaced the clip and this stop
-        // can cut it short.
+        // Stops after the clip length; a newer call cancels this wait.
         yield return new WaitForSeconds(src.clip.length);
         src.Stop();
     }

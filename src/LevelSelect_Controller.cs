@@ -21,7 +21,8 @@ public class LevelSelect_Controller : MonoBehaviour {
         {
             // Requires an object named BackgroundMusic to exist; otherwise the next line throws.
             audioBG = GameObject.Find("BackgroundMusic");
-            audioBG.GetComponent<AudioSource>().Play();
+            if (!audioBG.GetComponent<AudioSource>().isPlaying)
+                audioBG.GetComponent<AudioSource>().Play();
         }
 
 
@@ -34,14 +35,14 @@ public class LevelSelect_Controller : MonoBehaviour {
     /// </summary>
     public void OnClickLoadLevel(int index)
     {   
-        // Lowers the music before any scene change; the level select Start sets it back to 1.
-        Constant_Music.BGM.audioSource.volume = .4f;
         //If player tries to select on a level that is not completed, display message
         if(index == -1){
             StartCoroutine(MessageRoutine());
         }
         //else load the selected level
         else{
+            // Lowers the music before the scene change; the level select Start sets it back to 1.
+            Constant_Music.BGM.audioSource.volume = .4f;
             Scene_Manager.Instance.LoadSceneAsyncByIndex(index);
         }
         

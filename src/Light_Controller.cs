@@ -72,7 +72,9 @@ public class Light_Controller : MonoBehaviour {
 					// The point is the mirror's centre, not the hit point, so the beam turns in
 					// the middle of its cell.
 					pointsThisFrame.Add(hitGameObject.transform.position);
-					int currOrientation = hit.transform.gameObject.GetComponent<Reflective_Object>().orientation;
+					// A sprite-swapping ReflectiveObject_New turns the beam the same way.
+					Reflective_Object mirror = hitGameObject.GetComponent<Reflective_Object>();
+					int currOrientation = mirror != null ? mirror.orientation : hitGameObject.GetComponent<ReflectiveObject_New>().orientation;
 					// An orientation of 0 means no mirror has been seen yet, so the first mirror
 					// counts as matching.
 					if (lastOrientation == 0)
@@ -88,9 +90,14 @@ public class Light_Controller : MonoBehaviour {
 							lastObject = hitGameObject;
 							lastCast = castDirection;
 							castDirection = Vector3.zero;
-							return;
+							break;
 						}
 						Debug.Log("Not the player");
+					}
+					// A mirror already on the path closes a loop, so the beam ends there.
+					if (pointsThisFrame.IndexOf(hitGameObject.transform.position) < pointsThisFrame.Count - 1) {
+						castDirection = Vector3.zero;
+						break;
 					}
 					lastOrientation = currOrientation;
 					lastCast = castDirection;
@@ -153,7 +160,9 @@ public class Light_Controller : MonoBehaviour {
 		}
 		if (lastObjectType == ObjectType.OBJECT_MIRROR) {
 			// No extension is drawn when the mirror faces straight back along the incoming beam.
-			if (lastObject.GetComponent<Reflective_Object>().direction == lastCast * -1)
+			Reflective_Object mirror = lastObject.GetComponent<Reflective_Object>();
+			Vector3 mirrorDirection = mirror != null ? mirror.direction : lastObject.GetComponent<ReflectiveObject_New>().direction;
+			if (mirrorDirection == lastCast * -1)
 				return;
 			laser_path.positionCount = pointsThisFrame.Count + 1;
 			// Draws one extra segment past the last point in castDirection, castMultiplier units

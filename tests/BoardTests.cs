@@ -29,6 +29,21 @@ public class BoardTests
     }
 
     [Fact]
+    public void ABeamThatComesBackToAMirrorOnItsPathEndsThere()
+    {
+        Play.Board(() =>
+        {
+            Scenes.Board(3, 0, Vector3.up);
+            Scenes.Mirror("B", 3, 2, 4, false);
+            Scenes.Mirror("A", 3, 8, 1, false);
+            Scenes.Mirror("D", 9, 8, 2, false);
+            Scenes.Mirror("C", 9, 2, 3, false);
+        });
+
+        Assert.Equal(Points(3.5f, .5f, 3.5f, 2.5f, 3.5f, 8.5f, 9.5f, 8.5f, 9.5f, 2.5f, 3.5f, 2.5f, 3.5f, 2.5f), Play.Laser());
+    }
+
+    [Fact]
     public void TwoOppositeMirrorsStopTheBeamAndALastMirrorDrawsA25UnitTail()
     {
         Play.Board(() =>
@@ -38,7 +53,6 @@ public class BoardTests
             Scenes.Mirror("B", 3, 2, 4, false);
             Scenes.Wall("Beyond", 3, 0);
         });
-        Play.Wait(0.5);
         Assert.Equal(Points(15.5f, 8.5f, 3.5f, 8.5f, 3.5f, 2.5f), Play.Laser());
 
         Play.Tap(3, 2);
@@ -68,21 +82,23 @@ public class BoardTests
     }
 
     [Fact]
-    public void TappingASpriteMirrorSwapsItsSprite()
+    public void TappingASpriteMirrorSwapsItsSpriteAndTheBeamTurnsAtIt()
     {
         Sprite[] sprites = { Scenes.Blank("right"), Scenes.Blank("down"), Scenes.Blank("left"), Scenes.Blank("up") };
         Play.Board(() =>
         {
             Scenes.Board(15, 8, Vector3.left);
-            ReflectiveObject_New mirror = Scenes.Piece("New", 5, 5, "Default").AddComponent<ReflectiveObject_New>();
+            ReflectiveObject_New mirror = Scenes.Piece("New", 3, 8, "Reflectors").AddComponent<ReflectiveObject_New>();
             mirror.spriteSet = sprites;
             mirror.orientation = 4;
             mirror.mirrorClip = Scenes.Clip("Mirror", .3f);
         });
+        Assert.Equal(Points(15.5f, 8.5f, 3.5f, 8.5f, 3.5f, 33.5f), Play.Laser());
 
-        Play.Tap(5, 5);
+        Play.Tap(3, 8);
         Assert.Equal(1, Play.Find<ReflectiveObject_New>("New").orientation);
         Assert.Same(sprites[0], Play.Find<SpriteRenderer>("New").sprite);
+        Assert.Equal(Points(15.5f, 8.5f, 3.5f, 8.5f), Play.Laser());
     }
 
     [Fact]

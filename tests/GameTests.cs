@@ -81,7 +81,7 @@ public class GameTests
         Assert.True(GameObject.Find("LockedMessage").activeSelf);
         Assert.Equal("Locked", Play.Find<AudioSource>("Locked").clip.name);
         Assert.True(Play.Find<AudioSource>("Locked").isPlaying);
-        Assert.Equal(.4f, Music().volume);
+        Assert.Equal(1f, Music().volume);
         Play.Wait(2);
         Assert.Null(GameObject.Find("LockedMessage"));
 

@@ -264,6 +264,11 @@ namespace UnityEngine
             coroutine.Step();
             return coroutine;
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(coroutine => coroutine.owner == this);
+        }
     }
 
     public class Transform : Component
