@@ -58,7 +58,7 @@ public class Menu_Controller : MonoBehaviour
     {
         switch (confirmAction)
         {
-            case 0:
+            case (int)ConfirmAction.CONFIRM_ACTION_RESTART:
                 confirmMessage.text = "Are you sure you want to restart this level?";
                 confirmPanel.SetActive(true);
                 // Listeners are added on every open, so Decline must remove them or repeated opens
@@ -67,7 +67,7 @@ public class Menu_Controller : MonoBehaviour
                 buttonDecline.onClick.AddListener(Decline);
 
                 break;
-            case 1:
+            case (int)ConfirmAction.CONFIRM_ACTION_MAINMENU:
                 confirmMessage.text = "Are you sure you want to return to main menu?";
                 confirmPanel.SetActive(true);
                 buttonConfirm.onClick.AddListener(LoadMainMenu);
