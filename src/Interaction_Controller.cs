@@ -62,15 +62,15 @@ public class Interaction_Controller : MonoBehaviour {
 
         // Converts screen pixels to world units so OverlapPoint and grid lookups share the same
         // space.
-        Vector2 WSP = Camera.main.ScreenToWorldPoint(currentSwipeData.StartPosition);
-        Vector2 WEP = Camera.main.ScreenToWorldPoint(currentSwipeData.EndPosition); 
+        Vector2 worldStart = Camera.main.ScreenToWorldPoint(currentSwipeData.StartPosition);
+        Vector2 worldEnd = Camera.main.ScreenToWorldPoint(currentSwipeData.EndPosition); 
 
         var phase = currentSwipeData.currentTouchPhase;
         
 
         if(phase == TouchPhase.Moved && attachObject == null){
             //Check for an object at the start position we get from the swipe
-            var detectedObject = Physics2D.OverlapPoint(WSP);
+            var detectedObject = Physics2D.OverlapPoint(worldStart);
             if(detectedObject != null){
                 // A movable bomb can be picked up only when no drag is already active; a reflector
                 // only needs no attached object.
@@ -100,8 +100,8 @@ public class Interaction_Controller : MonoBehaviour {
         }else if(phase == TouchPhase.Moved){
             //Detected a hit on a reflector piece.
             if(attachObject != null){
-                attachObject.transform.position = WEP;
-                var cell = gridLayout.WorldToCell(WEP);
+                attachObject.transform.position = worldEnd;
+                var cell = gridLayout.WorldToCell(worldEnd);
                 var cellPosition = gridLayout.CellToWorld(cell);
                 // CellToWorld gives the cell's corner; adding half a unit centres the object, for
                 // example cell (2,3) goes to (2.5,3.5).
@@ -111,7 +111,7 @@ public class Interaction_Controller : MonoBehaviour {
             }
            
 
-        }else if(phase == TouchPhase.Ended && attachObject != null && attachObject != null){
+        }else if(phase == TouchPhase.Ended && attachObject != null){
             touchAndDrag = false;
 
  		   
