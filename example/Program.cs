@@ -46,21 +46,19 @@ public static class Program
         {
             case "tap" when words.Length == 3:
                 Vector2 at = new Vector2(n[1], n[2]);
-                Engine.Step(frameTime, Finger(TouchPhase.Began, at, at));
-                Engine.Step(frameTime, Finger(TouchPhase.Ended, at, at));
+                Engine.Step(frameTime, Finger(TouchPhase.Began, at));
+                Engine.Step(frameTime, Finger(TouchPhase.Ended, at));
                 break;
             case "drag" when words.Length == 5:
                 Vector2 from = new Vector2(n[1], n[2]);
                 Vector2 to = new Vector2(n[3], n[4]);
-                Vector2 last = from;
-                Engine.Step(frameTime, Finger(TouchPhase.Began, from, from));
+                Engine.Step(frameTime, Finger(TouchPhase.Began, from));
                 for (int i = 1; i <= dragFrames; i++)
                 {
                     Vector2 next = from + (to - from) * ((float)i / dragFrames);
-                    Engine.Step(frameTime, Finger(TouchPhase.Moved, next, last));
-                    last = next;
+                    Engine.Step(frameTime, Finger(TouchPhase.Moved, next));
                 }
-                Engine.Step(frameTime, Finger(TouchPhase.Ended, to, to));
+                Engine.Step(frameTime, Finger(TouchPhase.Ended, to));
                 break;
             case "click" when words.Length == 2:
                 GameObject go = GameObject.Find(words[1]);
@@ -80,9 +78,9 @@ public static class Program
         return true;
     }
 
-    public static Touch Finger(TouchPhase phase, Vector2 position, Vector2 last)
+    public static Touch Finger(TouchPhase phase, Vector2 position)
     {
-        return new Touch { phase = phase, position = position, deltaPosition = position - last };
+        return new Touch { phase = phase, position = position };
     }
 
     public static void Frames(int count)

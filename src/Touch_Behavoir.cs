@@ -61,7 +61,6 @@ public class Touch_Behavoir : MonoBehaviour
             }
             else if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                Vector2 t = Input.GetTouch(0).deltaPosition;
                 if (lastPhase == TouchPhase.Began)
                 {
                    

@@ -84,8 +84,6 @@ public class Movable_Object : MonoBehaviour
     private void Movable_Object_OnSwipe(SwipeData currentSwipeData)
     {
         Vector2 worldStart = Camera.main.ScreenToWorldPoint(currentSwipeData.StartPosition);
-        Vector2 worldEnd = Camera.main.ScreenToWorldPoint(currentSwipeData.EndPosition);
-        TouchPhase relevantPhase = currentSwipeData.currentTouchPhase;
         // The target is found from the swipe start point, so a swipe must start on this blocker;
         // where it ends does not matter.
         Collider2D target = Physics2D.OverlapPoint(worldStart);

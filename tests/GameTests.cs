@@ -314,9 +314,9 @@ public class GameTests
         Swipe_Manager.OnSwipe += record;
         try
         {
-            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Began, new Vector2(100, 100), new Vector2(100, 100)));
-            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Moved, new Vector2(110, 105), new Vector2(100, 100)));
-            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Ended, new Vector2(100, 300), new Vector2(110, 105)));
+            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Began, new Vector2(100, 100)));
+            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Moved, new Vector2(110, 105)));
+            Engine.Step(Program.frameTime, Program.Finger(TouchPhase.Ended, new Vector2(100, 300)));
         }
         finally
         {

@@ -63,7 +63,7 @@ static class Play
     public static void Touch(TouchPhase phase, int x, int y)
     {
         Vector2 at = new Vector2(Screen(x), Screen(y));
-        Engine.Step(Program.frameTime, Program.Finger(phase, at, at));
+        Engine.Step(Program.frameTime, Program.Finger(phase, at));
     }
 
     static int Screen(int cell)

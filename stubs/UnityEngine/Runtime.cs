@@ -17,7 +17,6 @@ namespace UnityEngine
     {
         public TouchPhase phase;
         public Vector2 position;
-        public Vector2 deltaPosition;
     }
 
     // The touches of the current frame, as the host hands them to Engine.Step.
