@@ -10,10 +10,10 @@ public class Tile_Indicator : MonoBehaviour
     public Sprite safeSprite;
     public Sprite badSprite;
 
-    SpriteRenderer thisObject;
+    SpriteRenderer spriteRenderer;
     private void Start()
     {
-        thisObject = GetComponent<SpriteRenderer>();
+        spriteRenderer = GetComponent<SpriteRenderer>();
     }
     void Update()
     {
@@ -23,14 +23,14 @@ public class Tile_Indicator : MonoBehaviour
         if(colliderBlocker != null)
         {
             dontPlace = true;
-            thisObject.sprite = badSprite;
-            thisObject.color = new Color32(255,  83 , 83, 255);
+            spriteRenderer.sprite = badSprite;
+            spriteRenderer.color = new Color32(255,  83 , 83, 255);
         }
         else
         {
             dontPlace = false;
-            thisObject.sprite = safeSprite;
-            thisObject.color = new Color32(255, 255, 255, 255);
+            spriteRenderer.sprite = safeSprite;
+            spriteRenderer.color = new Color32(255, 255, 255, 255);
         }
     }
 }

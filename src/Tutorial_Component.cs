@@ -34,10 +34,10 @@ public class Tutorial_Component : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3Int threeInt = grid.WorldToCell(tutorialObject.transform.position);
+        Vector3Int tutObjectInt = grid.WorldToCell(tutorialObject.transform.position);
 
         // Only x and y are compared, so the cell's z never matters.
-        if(tutEndInt.x == threeInt.x && tutEndInt.y == threeInt.y)
+        if(tutEndInt.x == tutObjectInt.x && tutEndInt.y == tutObjectInt.y)
         {
             // destroy associated objects
             // Activate next step in levelController
