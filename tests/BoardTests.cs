@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 7: the laser, mirrors, blockers, bombs and cores, played by touches.
+/// The laser, mirrors, blockers, bombs and cores, played by touches.
 /// </summary>
 public class BoardTests
 {

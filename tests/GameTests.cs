@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 15: menus, scene changes, music, tutorials, sound, feedback and touch tracking.
+/// Menus, scene changes, music, tutorials, sound, feedback and touch tracking.
 /// </summary>
 public class GameTests
 {
